@@ -27,6 +27,7 @@ public class PlayerController : MonoBehaviour
 
         startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         startRotation = transform.rotation;
+        changePlayerColor(getColorFromText(color));
     }
 
     /// <summary>
