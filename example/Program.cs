@@ -9,8 +9,9 @@ Room.Build();
 string line;
 while ((line = Console.ReadLine()) != null)
 {
+    var typed = line.ToUpper();
     Input.heldKeys.Clear();
-    Input.heldKeys.UnionWith(Enum.GetValues<KeyCode>().Where(key => line.ToUpper().Contains(key.ToString())));
+    Input.heldKeys.UnionWith(Enum.GetValues<KeyCode>().Where(key => typed.Contains(key.ToString())));
     for (var step = 0; step < 50; step++)
     {
         Room.Step();
