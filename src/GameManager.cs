@@ -26,12 +26,12 @@ public class GameManager : MonoBehaviour
 
     private int frameCounter;
     /// <summary>
-    /// frameCounter runs 0 to 60 and wraps. The beat fires whenever it is a multiple of 15, so on
-    /// 0, 15, 30, 45 and 60.
+    /// frameCounter runs 0 to 59 and wraps. The beat fires whenever it is a multiple of 15, so on
+    /// 0, 15, 30 and 45.
     /// </summary>
     void FixedUpdate()
     {
-        if (frameCounter < maxFrames)
+        if (frameCounter < maxFrames - 1)
         {
             frameCounter++;
         }
@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
         }else if (playersOut > 4 && playersOut <= 5){
             conversation.volume = 0.65f;
             dance.volume = 0.75f;
-        }else if (playersOut > 6 && playersOut <= 7){
+        }else if (playersOut > 5 && playersOut <= 7){
             conversation.volume = 0.8f;
             dance.volume = 0.9f;
         }else if (playersOut > 7 && playersOut <= 8){

@@ -61,7 +61,7 @@ public class PlayerController : MonoBehaviour
 
         // This counter cycles the same way as the one in GameManager, so lids flash every 15 fixed
         // steps.
-        if (frameCounter < maxFrames)
+        if (frameCounter < maxFrames - 1)
         {
             frameCounter++;
         }
@@ -131,9 +131,10 @@ public class PlayerController : MonoBehaviour
     {
         var renderer = playerLid.GetComponent<MeshRenderer>();
         // A new material is made on each call, so only this renderer changes colour and other
-        // objects are unaffected.
+        // objects are unaffected. The one it replaces is destroyed, so materials do not pile up.
         var newMat = new Material(Shader.Find("Standard"));
         newMat.color = color;
+        Destroy(renderer.material);
         renderer.material = newMat;
     }
 

@@ -38,6 +38,11 @@ public class GameTests
         Steps(1);
         Assert.Equal(0f, Room.gm.conversation.volume);
         Assert.Equal(0f, Room.gm.dance.volume);
+
+        Room.gm.updatePlayersOut(5);
+        Steps(1);
+        Assert.Equal(0.8f, Room.gm.conversation.volume);
+        Assert.Equal(0.9f, Room.gm.dance.volume);
     }
 
     [Fact]

@@ -62,7 +62,15 @@ namespace UnityEngine
         }
     }
 
-    public class Component
+    public class Object
+    {
+        /// <summary>
+        /// Frees an engine object. Here there is no engine memory to free, so the collector takes it.
+        /// </summary>
+        public static void Destroy(Object obj) { }
+    }
+
+    public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
@@ -105,7 +113,7 @@ namespace UnityEngine
         public static Shader Find(string name) => new Shader();
     }
 
-    public class Material
+    public class Material : Object
     {
         public Color color;
 
