@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour
     {
         // Volume rises with the number of players out. For example, three out gives chatter 0.3
         // and music 0.25.
-        if (playersOut >= 0 & playersOut <= 1){
+        if (playersOut >= 0 && playersOut <= 1){
             conversation.volume = 0f;
             dance.volume = 0f;
         }else if (playersOut > 1 && playersOut <= 2){

@@ -25,7 +25,7 @@ public class PlayerController : MonoBehaviour
         col = gameObject.GetComponent<Collider>();
         size = col.bounds.size;
 
-        startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        startPosition = transform.position;
         startRotation = transform.rotation;
         changePlayerColor(getColorFromText(color));
     }
@@ -99,7 +99,7 @@ public class PlayerController : MonoBehaviour
                 gm.updatePlayersOut(1);
             }
             isOut = true;
-            var originPosition = new Vector3(0, 0, 0);
+            var originPosition = Vector3.zero;
             // Negating the position and stepping it toward the origin gives a force that points at
             // the centre. For example, at (4,0,0) with walkSpeed 2 and a 0.02 s step, the result
             // is (-3.96,0,0).
@@ -150,7 +150,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private Color getColorFromText(string colorText){
         var k = 0;
-        for (var i = 0; i < 8; i++){
+        for (var i = 0; i < colorTexts.Length; i++){
             if (colorText.Equals(colorTexts[i])){
                 k = i;
                 Debug.Log(k);
