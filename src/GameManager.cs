@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour
     /// Players pass +1 when they step out and -1 when they return. The count is right only if these
     /// calls stay paired.
     /// </summary>
-    public void updatePlayersOut(int i = 0){
-        playersOut+=i;
+    public void updatePlayersOut(int change = 0){
+        playersOut+=change;
     }
 }

@@ -146,16 +146,16 @@ public class PlayerController : MonoBehaviour
     }
     
     /// <summary>
-    /// If no name matches, k stays 0 and the first colour is returned.
+    /// If no name matches, index stays 0 and the first colour is returned.
     /// </summary>
     private Color getColorFromText(string colorText){
-        var k = 0;
+        var index = 0;
         for (var i = 0; i < colorTexts.Length; i++){
             if (colorText.Equals(colorTexts[i])){
-                k = i;
-                Debug.Log(k);
+                index = i;
+                Debug.Log(index);
             }
         }
-        return colorValues[k];
+        return colorValues[index];
     }
 }
